@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[System.Serializable]
+public class ObjectDictionary : UnityDictionary<string>
+{
+    public List<ObjectKvp> values;
+
+    protected override List<UnityKeyValuePair<string, string>> KeyValuePairs
+    {
+        get
+        {
+            if (values == null) values = new List<ObjectKvp>();
+            // Each read builds a new list, so changes to the returned list never reach values.
+            var pairs = new List<UnityKeyValuePair<string, string>>();
+            foreach (var item in values)
+            {
+                pairs.Add(ToKeyValuePair8(item));
+            }
+            return pairs;
+        }
+        set
+        {
+            if (value == null)
+            {
+                values = new List<ObjectKvp>();
+                return;
+            }
+            foreach (var item in value)
+            {
+                values.Add(ToObjectKvp8(item));
+            }
+        }
+    }
+
+    public UnityKeyValuePair<string, string> ToKeyValuePair8(ObjectKvp entry)
+    {
+        return new UnityKeyValuePair<string, string>(entry.Key, entry.Value);
+    }
+
+    public ObjectKvp ToObjectKvp8(UnityKeyValuePair<string, string> pair)
+    {
+        return new ObjectKvp(pair.Key, pair.Value);
+    }
+
+    protected override void SetKeyValuePair(string key, string value)
+    {
+        int i;
+        // Strings compare by ordinal equality and only the first match is found; -1 means the key
+        // is absent.
+        i = values.FindIndex(entry => entry.Key == key);
+        if (i != -1)
+        {
+            // A null value for an existing key removes the entry instead of storing null.
+            if (value == null)
+            {
+                values.RemoveAt(i);
+                return;
+            }
+            values[i] = new ObjectKvp(key, value);
+            return;
+        }
+        values.Add(new ObjectKvp(key, value));
+    }
+}

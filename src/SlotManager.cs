@@ -1,0 +1,997 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Each key maps to at most one WebViewScreen. A key enters the map only through a Create method.
+/// It leaves only when that screen raises CompleteCallback. The close methods never remove an entry
+/// themselves.
+/// </summary>
+public class SlotManager
+{
+    /// <summary>
+    /// Every public method looks up this map with the caller's key, so a null key throws
+    /// ArgumentNullException before any logging happens. Keys compare by ordinal string equality,
+    /// so "Game" and "game" are two separate screens.
+    /// </summary>
+    Dictionary<string, WebViewScreen> screens = new Dictionary<string, WebViewScreen>();
+
+    #region OnPanelSlotCompleted
+    /// <summary>
+    /// All completion handlers have the same body. Which one a Create method attaches does not
+    /// change what happens on completion.
+    /// </summary>
+    private void OnPanelSlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            // A completion for a key that was never stored, or is already gone, leaves the map
+            // unchanged.
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region OnOverlaySlotCompleted
+    private void OnOverlaySlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region HasSlot
+    public bool HasSlot(string key)
+    {
+        // True from creation until the screen completes, including while a close is still under
+        // way. Every Is method in this class returns this same presence test.
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region ShowSlot
+    public void ShowSlot(string key)
+    {
+        // The lookup and the indexer below both run on the same dictionary with no lock. Calls are
+        // expected from one thread, as is usual for Unity objects.
+        if (!screens.ContainsKey(key)) { 
+            // An unknown key is logged and ignored without throwing. Callers get no return value
+            // telling them whether a close happened. Every close method below follows this
+            // pattern.
+            Debug.LogError("create user" + key);
+            return;
+        }
+        // Closing does not remove the entry. The key stays registered, and every Is method keeps
+        // returning true, until the screen raises CompleteCallback.
+        screens[key].CloseToLobby();
+    }
+    #endregion
+
+    #region HideSlot
+    public void HideSlot(string key)
+    {
+        if (!screens.ContainsKey(key))
+        {
+            Debug.LogError(" items." + key);
+            return;
+        }
+        // A known key takes the error close. The entry remains until the screen reports
+        // completion, so a second call before then reaches the same screen again.
+        screens[key].CloseWithError();
+    }
+    #endregion
+
+    #region CreateGameSlot
+    public WebViewScreen CreateGameSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            // For an existing key, the screen already open comes back. The url, both insets and
+            // the toggle of this call are dropped. No second handler is attached, and nothing is
+            // reopened or repositioned.
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        // The handler is attached before the Open call so that a completion raised while opening
+        // still reaches this manager. Attached afterwards, such a completion would pass unseen.
+        screen.CompleteCallback += OnGameSlotCompleted;
+        // Null insets are passed on unchanged. The Open variant differs between Create methods,
+        // but the handler and the map entry are set up the same way in all of them.
+        screen.OpenGameOrBox(url, insets, secondInsets, toggle);
+        // The screen is stored only after the Open call returns. If that call raises
+        // CompleteCallback at once, the handler finds no entry and removes nothing. The finished
+        // screen is then stored here and stays until another completion for the same key arrives.
+        screens.Add(key, screen);
+        // The same instance stays in the map, so later calls with this key act on the object
+        // returned here.
+        return screen;
+    }
+    #endregion
+
+    #region OnReviewSlotCompleted
+    private void OnReviewSlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region OnHeaderSlotCompleted
+    private void OnHeaderSlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region PauseSlot
+    public void PauseSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("\\r" + key);
+            return;
+        }
+        // A known key takes the no-internet close. As with the other close paths, the key stays
+        // registered until completion.
+        screens[key].CloseWithNoInternet();
+    }
+    #endregion
+
+    #region CreateMenuSlot
+    public WebViewScreen CreateMenuSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            // As in CreateGameSlot, a repeated key keeps the first page's url, insets and toggle.
+            // Only the first call decides how the page opens.
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnMenuSlotCompleted;
+        screen.OpenGameOrDayNotice(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region SpinSlot
+    public void SpinSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("," + key);
+            return;
+        }
+        // A known key closes back to the game. The map is not touched here.
+        screens[key].CloseToGame();
+    }
+    #endregion
+
+    #region CreateDialogSlot
+    public WebViewScreen CreateDialogSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnDialogSlotCompleted;
+        screen.OpenGameOrDayNotice(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region IsSlotActive
+    public bool IsSlotActive(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region CreateBannerSlot
+    public WebViewScreen CreateBannerSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnBannerSlotCompleted;
+        screen.OpenGameOrBox(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region OnTooltipSlotCompleted
+    private void OnTooltipSlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region IsSlotLoaded
+    public bool IsSlotLoaded(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region CreateOverlaySlot
+    public WebViewScreen CreateOverlaySlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnOverlaySlotCompleted;
+        screen.OpenGameOrRoot(url, insets, secondInsets, toggle);
+        // Overlay and help pages share both the Open variant and the handler. Keys alone keep them
+        // apart in the map.
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region IsSlotVisible
+    public bool IsSlotVisible(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region DismissSlot
+    public void DismissSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError(")" + key);
+            return;
+        }
+        screens[key].CloseToLobby();
+    }
+    #endregion
+
+    #region ResumeSlot
+    public void ResumeSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("state" + key);
+            return;
+        }
+        screens[key].CloseToGame();
+    }
+    #endregion
+
+    #region PlaySlot
+    public void PlaySlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("%" + key);
+            return;
+        }
+        screens[key].CloseWithError();
+    }
+    #endregion
+
+    #region IsSlotPaused
+    /// <summary>
+    /// Like HasSlot, this is true for any stored key, whatever the screen is doing.
+    /// </summary>
+    public bool IsSlotPaused(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region ShowPopupSlot
+    public void ShowPopupSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("message" + key);
+            return;
+        }
+        screens[key].CloseWithError();
+    }
+    #endregion
+
+    #region OpenSlot
+    public void OpenSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("NUnit.Core.TemplateTestCase" + key);
+            return;
+        }
+        screens[key].CloseWithError();
+    }
+    #endregion
+
+    #region ResetSlot
+    public void ResetSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            // Unknown keys reach Unity's error log only. Execution continues after the log line
+            // and the method returns normally.
+            Debug.LogError("[WebViewManager] Manager not contain key :" + key);
+            return;
+        }
+        screens[key].CloseToGame();
+    }
+    #endregion
+
+    #region IsSlotSpinning
+    public bool IsSlotSpinning(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region IsSlotReady
+    public bool IsSlotReady(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region IsSlotEnabled
+    public bool IsSlotEnabled(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region InstallSlot
+    public void InstallSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("install" + key);
+            return;
+        }
+        screens[key].CloseWithError();
+    }
+    #endregion
+
+    #region StopSlot
+    public void StopSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("Spinning" + key);
+            return;
+        }
+        screens[key].CloseWithNoInternet();
+    }
+    #endregion
+
+    #region RefreshSlot
+    public void RefreshSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("\n" + key);
+            return;
+        }
+        screens[key].CloseToLobby();
+    }
+    #endregion
+
+    #region CreateToastSlot
+    public WebViewScreen CreateToastSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        // This screen completes through the dialog handler. Since every handler removes by key,
+        // the result is the same as with a handler of its own.
+        screen.CompleteCallback += OnDialogSlotCompleted;
+        screen.OpenGameOrBox(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region CreateTooltipSlot
+    public WebViewScreen CreateTooltipSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnTooltipSlotCompleted;
+        screen.OpenGameOrAtlas(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region CreateAlertSlot
+    public WebViewScreen CreateAlertSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnAlertSlotCompleted;
+        screen.OpenGameOrRoot(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region CloseSlot
+    public void CloseSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("Hide Pays" + key);
+            return;
+        }
+        screens[key].CloseToGame();
+    }
+    #endregion
+
+    #region CreatePanelSlot
+    public WebViewScreen CreatePanelSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnPanelSlotCompleted;
+        screen.OpenGameOrBox(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region CreatePromptSlot
+    public WebViewScreen CreatePromptSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnMenuSlotCompleted;
+        // CreatePromptSlot and CreateMenuSlot share one handler. Completing either page removes
+        // only the entry under its own key.
+        screen.OpenGameOrBox(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region IsSlotFocused
+    public bool IsSlotFocused(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region OnLobbySlotCompleted
+    private void OnLobbySlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region OnMenuSlotCompleted
+    private void OnMenuSlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region FocusSlot
+    public void FocusSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError(" is not a " + key);
+            return;
+        }
+        screens[key].CloseToLobby();
+    }
+    #endregion
+
+    #region ActivateSlot
+    public void ActivateSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("Popup" + key);
+            return;
+        }
+        screens[key].CloseToLobby();
+    }
+    #endregion
+
+    #region IsSlotOpen
+    public bool IsSlotOpen(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region OnBannerSlotCompleted
+    private void OnBannerSlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region CreateSidebarSlot
+    public WebViewScreen CreateSidebarSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        // CreateSidebarSlot, CreateTooltipSlot and CreateInboxSlot share the tooltip handler. The
+        // shared handler matters only through the key it receives.
+        screen.CompleteCallback += OnTooltipSlotCompleted;
+        screen.OpenGameOrDayNotice(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region CreateFooterSlot
+    public WebViewScreen CreateFooterSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnFooterSlotCompleted;
+        screen.OpenGameOrRoot(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region IsSlotClosed
+    public bool IsSlotClosed(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region LoadSlot
+    public void LoadSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError(" (" + key);
+            return;
+        }
+        screens[key].CloseToLobby();
+    }
+    #endregion
+
+    #region CreateHeaderSlot
+    public WebViewScreen CreateHeaderSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnHeaderSlotCompleted;
+        screen.OpenGameOrAtlas(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region CreateLobbySlot
+    public WebViewScreen CreateLobbySlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnLobbySlotCompleted;
+        // Lobby and tutorial pages open through the same variant. Their handlers differ in name
+        // only.
+        screen.OpenGameOrDot(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region CreateSettingsSlot
+    public WebViewScreen CreateSettingsSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        // CreateSettingsSlot shares the header handler with CreateHeaderSlot. Removal still
+        // follows the key passed in.
+        screen.CompleteCallback += OnHeaderSlotCompleted;
+        screen.OpenGameOrBox(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region ExpandSlot
+    public void ExpandSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("Bet Per Line: " + key);
+            return;
+        }
+        screens[key].CloseWithNoInternet();
+    }
+    #endregion
+
+    #region OnGameSlotCompleted
+    /// <summary>
+    /// Removal goes by key, not by screen instance. Suppose a key completes and is then created
+    /// again. A late completion from the earlier screen, whose handler is still attached, removes
+    /// the new one.
+    /// </summary>
+    private void OnGameSlotCompleted(string key)
+    {
+        // The check lets a repeated completion for the same key pass quietly. Dictionary.Remove
+        // would also just return false for a missing key.
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region IgnoreSlot
+    public void IgnoreSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError(" Ignored: " + key);
+            return;
+        }
+        screens[key].CloseWithNoInternet();
+    }
+    #endregion
+
+    #region CreateWelcomeSlot
+    public WebViewScreen CreateWelcomeSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        // Welcome and review pages open through the same Open variant but complete through
+        // separate handlers. Both handlers remove only by key.
+        screen.CompleteCallback += OnWelcomeSlotCompleted;
+        screen.OpenGameOrStoppage(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region IsSlotBusy
+    public bool IsSlotBusy(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region NudgeSlot
+    public void NudgeSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("label" + key);
+            return;
+        }
+        screens[key].CloseToLobby();
+    }
+    #endregion
+
+    #region IsSlotHidden
+    public bool IsSlotHidden(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region IsSlotPending
+    public bool IsSlotPending(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region CreateReviewSlot
+    public WebViewScreen CreateReviewSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnReviewSlotCompleted;
+        screen.OpenGameOrStoppage(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region UnloadSlot
+    public void UnloadSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("app" + key);
+            return;
+        }
+        screens[key].CloseWithError();
+    }
+    #endregion
+
+    #region IsSlotCached
+    public bool IsSlotCached(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region OnFooterSlotCompleted
+    private void OnFooterSlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region IsSlotShown
+    public bool IsSlotShown(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region IsSlotSelected
+    public bool IsSlotSelected(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region IsSlotDirty
+    public bool IsSlotDirty(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region CreateTutorialSlot
+    public WebViewScreen CreateTutorialSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        // CreateTutorialSlot shares the review handler with CreateReviewSlot. Two pages under
+        // different keys never remove each other.
+        screen.CompleteCallback += OnReviewSlotCompleted;
+        screen.OpenGameOrDot(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region CreateSplashSlot
+    public WebViewScreen CreateSplashSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnSplashSlotCompleted;
+        screen.OpenGameOrAtlas(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region CreateCreditsSlot
+    public WebViewScreen CreateCreditsSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnMenuSlotCompleted;
+        screen.OpenGameOrStoppage(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region SelectSlot
+    public void SelectSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("<" + key);
+            return;
+        }
+        screens[key].CloseToLobby();
+    }
+    #endregion
+
+    #region CreateStoreSlot
+    public WebViewScreen CreateStoreSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnStoreSlotCompleted;
+        screen.OpenGameOrBox(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region IsSlotQueued
+    public bool IsSlotQueued(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region OnDialogSlotCompleted
+    private void OnDialogSlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region EnableSlot
+    public void EnableSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("," + key);
+            return;
+        }
+        screens[key].CloseToLobby();
+    }
+    #endregion
+
+    #region ClearSlot
+    public void ClearSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError(" is not a " + key);
+            return;
+        }
+        screens[key].CloseToGame();
+    }
+    #endregion
+
+    #region IsSlotAttached
+    public bool IsSlotAttached(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region IsSlotRegistered
+    public bool IsSlotRegistered(string key)
+    {
+        return screens.ContainsKey(key);
+    }
+    #endregion
+
+    #region RestartSlot
+    public void RestartSlot(string key)
+    {
+        if (!screens.ContainsKey(key)) {
+            Debug.LogError("Spinning" + key);
+            return;
+        }
+        screens[key].CloseToLobby();
+    }
+    #endregion
+
+    #region CreateInboxSlot
+    public WebViewScreen CreateInboxSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnTooltipSlotCompleted;
+        screen.OpenGameOrAtlas(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region OnWelcomeSlotCompleted
+    private void OnWelcomeSlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region OnSplashSlotCompleted
+    private void OnSplashSlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region OnStoreSlotCompleted
+    private void OnStoreSlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+
+    #region CreateHelpSlot
+    public WebViewScreen CreateHelpSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
+    {
+        if (screens.ContainsKey(key))
+        {
+            return screens[key];
+        }
+        WebViewScreen screen = new WebViewScreen(key);
+        screen.CompleteCallback += OnOverlaySlotCompleted;
+        screen.OpenGameOrRoot(url, insets, secondInsets, toggle);
+        screens.Add(key, screen);
+        return screen;
+    }
+    #endregion
+
+    #region OnAlertSlotCompleted
+    private void OnAlertSlotCompleted(string key)
+    {
+        if (screens.ContainsKey(key))
+        {
+            screens.Remove(key);
+        }
+    }
+    #endregion
+}
