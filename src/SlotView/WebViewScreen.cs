@@ -581,12 +581,12 @@ namespace SlotView
 			
 			EventBus.EKHFNGFDNBG(EventBus.JNOAOPCMILD, url);
 
-			if(!IdsSetting.LoadResultSetting().ReadValidationUrlFlag1())
+			if(!IdsSetting.Instance.IsValidationURL)
 			{
 				return;
 			}
 
-			foreach(string rule in IdsSetting.LoadBlackscreenSetting().ListDisableUrls1())
+			foreach(string rule in IdsSetting.Instance.DisableURLs)
 			{
 				if(url.Contains(rule))
 				{
@@ -612,12 +612,12 @@ namespace SlotView
 			
 			EventBus.OJDILHBDOBF(EventBus.JNOAOPCMILD, url);
 
-			if(!IdsSetting.LoadCrashReportSetting().ReadValidationUrlFlag5())
+			if(!IdsSetting.Instance.IsValidationURL)
 			{
 				return;
 			}
 
-			foreach(string rule in IdsSetting.LoadHeartsAttackSetting().ListDisableUrls3())
+			foreach(string rule in IdsSetting.Instance.DisableURLs)
 			{
 				if(url.Contains(rule))
 				{

@@ -1,0 +1,6 @@
+public enum GameCategory
+{
+    Lobby,
+    Slots,
+    NoInternet
+}

@@ -1,0 +1,5 @@
+public interface IGameScreen
+{
+    void SuccessPay();
+    void FailPay();
+}

@@ -1,0 +1,5 @@
+public interface IWallet
+{
+    int GetBalance();
+    void AddBalance(int count);
+}

@@ -1,0 +1,5 @@
+public enum MessageType
+{
+    OK,
+    Error
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Coins bought: Value is their count.
+/// </summary>
+public class PayItem
+{
+    public int Value { get; set; }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class ResourcesManager
+{
+    public static Sprite GetIcon(string name)
+    {
+        return Resources.Load<Sprite>("Icons/" + name);
+    }
+}

@@ -1,0 +1,5 @@
+public enum ScreenState
+{
+    Portrait,
+    Landscape
+}
