@@ -31,7 +31,7 @@ public static class Host
         Application.Quit();
     }
 
-    private static GameView[] BuildLobbyScene()
+    public static GameView[] BuildLobbyScene()
     {
         GameCore core = new GameObject("GameCore").AddComponent<GameCore>();
         CoinsView coins = new GameObject("Coins").AddComponent<CoinsView>();
@@ -87,7 +87,7 @@ public static class Host
             tile.gameObject.name + " cost " + tile.CostField.text + (GameObject.Find(tile.gameObject.name + "Lock") != null ? " locked" : " open"))));
     }
 
-    private static void RunReachabilityScene(string url, string expectedData)
+    public static void RunReachabilityScene(string url, string expectedData)
     {
         GameObject scene = new GameObject("CustomIRVExample");
         scene.AddComponent<CustomIRVExample>();
