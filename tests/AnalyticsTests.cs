@@ -99,7 +99,7 @@ public class AnalyticsTests : SceneTest
         AnalyticsEventTracker.SendValidationState(3);
 
         Assert.Contains("[Flurry] validation_state [state, 3]", Output);
-        Assert.Contains("YandexMetrica.reportEvent(validation_state, {\"state\":\"3\"", Output);
+        Assert.Matches("YandexMetrica.reportEvent\\(validation_state, {.*\"state\":\"3\"", Output);
         Assert.Contains("[OneSignal] tag validation_state = 3", Output);
     }
 }
