@@ -15,6 +15,7 @@ namespace UnityEngine
             Print("new " + className, args);
         }
 
+        /// <summary>A class handle, or an object the Java side handed back: made without a line.</summary>
         private protected AndroidJavaObject(string className, bool quiet)
         {
             this.className = className;
