@@ -10,7 +10,7 @@ public class GameView : MonoBehaviour, IGameScreen
 
     private GameItem _infoGame;
 
-    private Vector2[] sizeLock = {new Vector3(0.8f, 0.8f, 1), new Vector3(1.24f, 1.24f, 1)};
+    private Vector3[] sizeLock = {new Vector3(0.8f, 0.8f, 1), new Vector3(1.24f, 1.24f, 1)};
 
     private bool state;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 [System.Serializable]
 public class ObjectDictionary : UnityDictionary<string>
 {
-    public List<ObjectKvp> values;
+    public List<ObjectKvp> values = new List<ObjectKvp>();
 
     protected override List<UnityKeyValuePair<string, string>> KeyValuePairs
     {
@@ -26,6 +26,7 @@ public class ObjectDictionary : UnityDictionary<string>
                 values = new List<ObjectKvp>();
                 return;
             }
+            values = new List<ObjectKvp>();
             foreach (var item in value)
             {
                 values.Add(ToObjectKvp8(item));

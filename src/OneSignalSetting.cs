@@ -58,11 +58,11 @@ public class OneSignalSetting : ScriptableObject
 
 	public static void ResetInstanceDefaults()
 	{
-		if (Instance.AppId.Equals(appId))
+		if (!Instance.AppId.Equals(appId))
 		{
 			Instance.SetInstanceAppIdNotify(appId);
 		}
-		if (Instance.KeyId.Equals(appKey))
+		if (!Instance.KeyId.Equals(appKey))
 		{
 			Instance.SetInstanceKeyId(appKey);
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,15 @@ public class HelperTests : SceneTest
         Assert.Null(dictionary["a"]);
         Assert.Equal("2", dictionary["b"]);
         Assert.Single(dictionary.values);
+
+        ObjectDictionary assigned = new ObjectDictionary();
+        assigned["b"] = "0";
+        PropertyInfo pairs = typeof(ObjectDictionary).GetProperty("KeyValuePairs", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+        pairs.SetValue(assigned, new List<UnityKeyValuePair<string, string>> { new UnityKeyValuePair<string, string>("a", "1") });
+        pairs.SetValue(assigned, new List<UnityKeyValuePair<string, string>> { new UnityKeyValuePair<string, string>("a", "2") });
+        Assert.Equal("2", assigned["a"]);
+        Assert.Null(assigned["b"]);
+        Assert.Single(assigned.values);
     }
 
     [Fact]

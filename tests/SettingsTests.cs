@@ -21,6 +21,11 @@ public class SettingsTests : SceneTest
     {
         Assert.Equal("app", OneSignalSetting.GetAppIdOrDefault());
         Assert.Equal("key", OneSignalSetting.GetKeyOrDefault());
+        ScriptableObject.CreateInstance<OneSignalSetting>().SetInstanceAppIdNotify("onesignal-id");
+        ScriptableObject.CreateInstance<OneSignalSetting>().SetInstanceKeyId("onesignal-key");
+        OneSignalSetting.ResetInstanceDefaults();
+        Assert.Equal("app", OneSignalSetting.GetAppIdOrDefault());
+        Assert.Equal("key", OneSignalSetting.GetKeyOrDefault());
         Assert.Equal("app", FlurrySetting.GetInstanceAppId());
         try
         {

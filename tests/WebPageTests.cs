@@ -65,6 +65,21 @@ public class WebPageTests : SceneTest
     }
 
     [Fact]
+    public void AReopenedPageLaysItsBarOverTheScreensEdgeStrip()
+    {
+        WebViewScreen screen = Pages.CreateGameSlot("page", "https://games.example/page");
+        screen.CloseToGame();
+        screen.OpenGameOrAtlas("https://games.example/again");
+        RectTransform bar = GameObject.Find("WebUI").GetComponent<RectTransform>();
+        Assert.Equal(new Vector2(0, 0), bar.anchoredPosition);
+        Assert.Equal(new Vector2(1080, 96), bar.sizeDelta);
+
+        Screen.SetResolution(1920, 1080, true);
+        screen.OpenGameOrAtlas("https://games.example/again");
+        Assert.Equal(new Vector2(96, 1080), bar.sizeDelta);
+    }
+
+    [Fact]
     public void TheCloseButtonClosesThePage()
     {
         Pages.CreateGameSlot("page", "https://games.example/page");

@@ -226,12 +226,12 @@ namespace SlotView
 		{
 	        if (orientation == OrientationKind.Portrait) 
 			{
-                webUI.UpdateRect(new Rect(21, 1607, Screen.width, (int)(Screen.height * 187f)), TextAnchor.MiddleRight);
+                webUI.UpdateRect(new Rect(0, 0, Screen.width, (int)(Screen.height * .05f)), TextAnchor.MiddleRight);
                 return portrait;
 			} 
 			else 
 			{
-                webUI.KJPNDAMLNHK(new Rect(1423, 1343, (int)(Screen.width*1381f), Screen.height), TextAnchor.LowerLeft);
+                webUI.KJPNDAMLNHK(new Rect(0, 0, (int)(Screen.width*.05f), Screen.height), TextAnchor.LowerLeft);
                 return landscape;
 	        }
 	    }
