@@ -20,35 +20,9 @@ public class GameCore : MonoBehaviour
 
     public static GameCategory GameActive { get; set; }
 
-    public static GameCategory NLJNCJGHGEN
-    {
-        get => GameActive;
-        set => GameActive = value;
-    }
-
     public UserInfo UserData { get; private set; }
 
     public SlotManager WebView { get; private set; }
-
-    public static void ONFEEBMNBBE(GameCategory category)
-    {
-        GameActive = category;
-    }
-
-    public static void OCAONPKFKFP(GameCategory category)
-    {
-        GameActive = category;
-    }
-
-    public static void EEPHDMNEKEB(GameCategory category)
-    {
-        GameActive = category;
-    }
-
-    public static void ABFBFCLONJF(GameCategory category)
-    {
-        GameActive = category;
-    }
 
     private void Awake()
     {

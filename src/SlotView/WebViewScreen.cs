@@ -41,7 +41,7 @@ namespace SlotView
 				CompleteCallback = null;
 			}
 			
-			GameCore.ONFEEBMNBBE(GameCategory.Lobby);
+			GameCore.GameActive = GameCategory.Lobby;
 
 			if(!disableExtraUI)
 			{
@@ -159,7 +159,7 @@ namespace SlotView
 			else
 			{
 				LoadPage("Icons/gamesAtlas");
-				GameCore.EEPHDMNEKEB(GameCategory.NoInternet);
+				GameCore.GameActive = GameCategory.NoInternet;
 			}
 	    }
 		
@@ -218,7 +218,7 @@ namespace SlotView
 			else
 			{
 				LoadPage("\\\\");
-				GameCore.OCAONPKFKFP(GameCategory.Lobby);
+				GameCore.GameActive = GameCategory.Lobby;
 			}
 		}
 		
@@ -244,7 +244,7 @@ namespace SlotView
 				CompleteCallback = null;
 			}
 			
-			GameCore.NLJNCJGHGEN = GameCategory.NoInternet;
+			GameCore.GameActive = GameCategory.NoInternet;
 
 			if(!disableExtraUI)
 			{
@@ -311,7 +311,7 @@ namespace SlotView
 			else
 			{
 				LoadPageNo(".");
-				GameCore.ONFEEBMNBBE(GameCategory.Lobby);
+				GameCore.GameActive = GameCategory.Lobby;
 			}
 		}
 
@@ -323,7 +323,7 @@ namespace SlotView
 				CompleteCallback = null;
 			}
 			
-			GameCore.NLJNCJGHGEN = GameCategory.Lobby;
+			GameCore.GameActive = GameCategory.Lobby;
 
 			if(!disableExtraUI)
 			{
@@ -367,7 +367,7 @@ namespace SlotView
 			else
 			{
 				LoadPageAuth("enter_game_this_day");
-				GameCore.NLJNCJGHGEN = GameCategory.NoInternet;
+				GameCore.GameActive = GameCategory.NoInternet;
 			}
 		}
 
@@ -422,7 +422,7 @@ namespace SlotView
 			else
 			{
 				LoadPage("file:///android_asset/stoppage.html");
-				GameCore.NLJNCJGHGEN = GameCategory.NoInternet;
+				GameCore.GameActive = GameCategory.NoInternet;
 			}
 		}
 
@@ -456,7 +456,7 @@ namespace SlotView
 			else
 			{
 				LoadPageNo("box");
-				GameCore.OCAONPKFKFP(GameCategory.Lobby);
+				GameCore.GameActive = GameCategory.Lobby;
 			}
 		}
 
@@ -478,7 +478,7 @@ namespace SlotView
 				CompleteCallback = null;
 			}
 			
-			GameCore.ABFBFCLONJF(GameCategory.NoInternet);
+			GameCore.GameActive = GameCategory.NoInternet;
 
 			if(!disableExtraUI)
 			{
