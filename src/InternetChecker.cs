@@ -6,14 +6,4 @@ public static class InternetChecker
     {
         return Application.internetReachability != NetworkReachability.NotReachable;
     }
-
-    public static bool KICNOPCGDBA()
-    {
-        return IsInternet();
-    }
-
-    public static bool FGAFJKCCLJO()
-    {
-        return IsInternet();
-    }
 }

@@ -152,7 +152,7 @@ namespace SlotView
 			
 			// When the check fails, the method loads the fallback page instead and records the
 			// state.
-			if(InternetChecker.KICNOPCGDBA())
+			if(InternetChecker.IsInternet())
 			{
 				LoadPage(readyUrl);
 			}
@@ -449,7 +449,7 @@ namespace SlotView
 
 			Init();
 			
-			if(InternetChecker.FGAFJKCCLJO())
+			if(InternetChecker.IsInternet())
 			{
 				LoadPage(readyUrl);
 			}
