@@ -13,19 +13,9 @@ public class WebUI : MonoBehaviour
         return new GameObject("WebUI").AddComponent<WebUI>();
     }
 
-    public static WebUI NBJEMIKGFID()
-    {
-        return CreateUI();
-    }
-
     public void Init(UnityAction close)
     {
         GetComponent<Button>().onClick.AddListener(close);
-    }
-
-    public void FJLLNCMEKOM(UnityAction close)
-    {
-        Init(close);
     }
 
     public void Show()
@@ -33,29 +23,9 @@ public class WebUI : MonoBehaviour
         gameObject.SetActive(true);
     }
 
-    public void IDMFLCHOBOL()
-    {
-        Show();
-    }
-
-    public void EDHMGGPAIGI()
-    {
-        Show();
-    }
-
     public void Hide()
     {
         gameObject.SetActive(false);
-    }
-
-    public void OLIBDDKFEOF()
-    {
-        Hide();
-    }
-
-    public void EKHFNGFDNBG()
-    {
-        Hide();
     }
 
     /// <summary>
@@ -67,15 +37,5 @@ public class WebUI : MonoBehaviour
         rectTransform.anchoredPosition = rect.position;
         rectTransform.sizeDelta = rect.size;
         GetComponent<Text>().alignment = anchor;
-    }
-
-    public void KJPNDAMLNHK(Rect rect, TextAnchor anchor)
-    {
-        UpdateRect(rect, anchor);
-    }
-
-    public void AMEKIHCPKPE(Rect rect, TextAnchor anchor)
-    {
-        UpdateRect(rect, anchor);
     }
 }

@@ -45,7 +45,7 @@ namespace SlotView
 
 			if(!disableExtraUI)
 			{
-				webUI.OLIBDDKFEOF();
+				webUI.Hide();
 			}
 
 			webView.Hide();
@@ -100,12 +100,12 @@ namespace SlotView
 		{
 	        if (orientation == OrientationKind.Portrait) 
 			{
-                webUI.KJPNDAMLNHK(new Rect(1474f, 966f, Screen.width, (int)(Screen.height*271f)), TextAnchor.LowerRight);
+                webUI.UpdateRect(new Rect(1474f, 966f, Screen.width, (int)(Screen.height*271f)), TextAnchor.LowerRight);
                 return portrait;
 			} 
 			else 
 			{
-                webUI.AMEKIHCPKPE(new Rect(40f, 1024f, (int)(Screen.width*1841f), Screen.height), TextAnchor.LowerCenter);
+                webUI.UpdateRect(new Rect(40f, 1024f, (int)(Screen.width*1841f), Screen.height), TextAnchor.LowerCenter);
                 return landscape;
 	        }
 	    }
@@ -231,7 +231,7 @@ namespace SlotView
 			} 
 			else 
 			{
-                webUI.KJPNDAMLNHK(new Rect(0, 0, (int)(Screen.width*.05f), Screen.height), TextAnchor.LowerLeft);
+                webUI.UpdateRect(new Rect(0, 0, (int)(Screen.width*.05f), Screen.height), TextAnchor.LowerLeft);
                 return landscape;
 	        }
 	    }
@@ -284,7 +284,7 @@ namespace SlotView
 
 			if(!disableExtraUI)
 			{
-				webUI.IDMFLCHOBOL();
+				webUI.Show();
 			}
 		}
 
@@ -380,7 +380,7 @@ namespace SlotView
 
 			if(!disableExtraUI)
 			{
-				webUI.EDHMGGPAIGI();
+				webUI.Show();
 			}
 		}
 		
@@ -482,7 +482,7 @@ namespace SlotView
 
 			if(!disableExtraUI)
 			{
-				webUI.EKHFNGFDNBG();
+				webUI.Hide();
 			}
 
 			webView.Hide();
@@ -527,8 +527,8 @@ namespace SlotView
 				webView = webObject.AddComponent<UniWebView>();
 				webView.OnLoadComplete += OnLoadComplete;
 			
-				webUI = WebUI.NBJEMIKGFID();
-				webUI.FJLLNCMEKOM(CloseToGame);
+				webUI = WebUI.CreateUI();
+				webUI.Init(CloseToGame);
 
 				webView.OnWebViewShouldClose += OnWebViewShouldClose;
 				webView.OnReceivedMessage += OnReceiveMessageAlt;
