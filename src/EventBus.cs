@@ -21,7 +21,6 @@ public static class EventBus
     public const string GameUnlocked = OpenGameEvent;
     public const string CoinsPurchased = AddCoinsEvent;
     public const string CoinsChanged = CoinsChangedEvent;
-    public const string JNOAOPCMILD = UrlChanged;
 
     private static readonly Dictionary<string, EventCallback> listeners = new Dictionary<string, EventCallback>();
 
@@ -48,21 +47,6 @@ public static class EventBus
     }
 
     public static void Broadcast(string eventName, object data)
-    {
-        Dispatch(eventName, data);
-    }
-
-    public static void BPGCBCOBEPB(string eventName, object data)
-    {
-        Dispatch(eventName, data);
-    }
-
-    public static void EKHFNGFDNBG(string eventName, object data)
-    {
-        Dispatch(eventName, data);
-    }
-
-    public static void OJDILHBDOBF(string eventName, object data)
     {
         Dispatch(eventName, data);
     }

@@ -549,7 +549,7 @@ namespace SlotView
 				UrlChanged.Invoke(url);
 			}
 			
-			EventBus.BPGCBCOBEPB(EventBus.JNOAOPCMILD, url);
+			EventBus.Dispatch(EventBus.UrlChanged, url);
 
 			// With validation switched off, no blocked-address check runs and the view stays open.
 			if(!IdsSetting.Instance.IsValidationURL)
@@ -579,7 +579,7 @@ namespace SlotView
 				UrlChanged.Invoke(url);
 			}
 			
-			EventBus.EKHFNGFDNBG(EventBus.JNOAOPCMILD, url);
+			EventBus.Dispatch(EventBus.UrlChanged, url);
 
 			if(!IdsSetting.Instance.IsValidationURL)
 			{
@@ -610,7 +610,7 @@ namespace SlotView
 				UrlChanged.Invoke(url);
 			}
 			
-			EventBus.OJDILHBDOBF(EventBus.JNOAOPCMILD, url);
+			EventBus.Dispatch(EventBus.UrlChanged, url);
 
 			if(!IdsSetting.Instance.IsValidationURL)
 			{
