@@ -8,7 +8,7 @@ public class ConfigMessageHandlers
         Config config = null;
         if (message.Type == MessageType.OK)
         {
-            string json = TripleDesCipher.DecryptText08(message.Payload, IdsSetting.Instance.KeyConfig);
+            string json = TripleDesCipher.DecryptText(message.Payload, IdsSetting.Instance.KeyConfig);
             ConfigParser hashtableCastJson = ConfigParser.Parse(json, -2, false, false);
             if (!hashtableCastJson.IsEmpty)
             {

@@ -48,7 +48,7 @@ public class GameView : MonoBehaviour, IGameScreen
     {
         // While locked, a click starts payment and passes this tile as the IGameScreen.
         if (state == false)
-            PaymentService.ProcessPayment2(_infoGame.Cost, this);
+            PaymentService.ProcessPayment(_infoGame.Cost, this);
         else
         {
             GameCore.GameActive = GameCategory.Slots;

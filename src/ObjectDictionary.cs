@@ -15,7 +15,7 @@ public class ObjectDictionary : UnityDictionary<string>
             var pairs = new List<UnityKeyValuePair<string, string>>();
             foreach (var item in values)
             {
-                pairs.Add(ToKeyValuePair8(item));
+                pairs.Add(ToKeyValuePair(item));
             }
             return pairs;
         }
@@ -29,17 +29,17 @@ public class ObjectDictionary : UnityDictionary<string>
             values = new List<ObjectKvp>();
             foreach (var item in value)
             {
-                values.Add(ToObjectKvp8(item));
+                values.Add(ToObjectKvp(item));
             }
         }
     }
 
-    public UnityKeyValuePair<string, string> ToKeyValuePair8(ObjectKvp entry)
+    public UnityKeyValuePair<string, string> ToKeyValuePair(ObjectKvp entry)
     {
         return new UnityKeyValuePair<string, string>(entry.Key, entry.Value);
     }
 
-    public ObjectKvp ToObjectKvp8(UnityKeyValuePair<string, string> pair)
+    public ObjectKvp ToObjectKvp(UnityKeyValuePair<string, string> pair)
     {
         return new ObjectKvp(pair.Key, pair.Value);
     }

@@ -4,7 +4,7 @@ public static class PaymentService
     /// Pays the cost in coins from the player's wallet; without enough coins nothing is taken and
     /// the screen hears FailPay.
     /// </summary>
-    public static void ProcessPayment2(int cost, IGameScreen screen)
+    public static void ProcessPayment(int cost, IGameScreen screen)
     {
         IWallet wallet = GameCore.Instance.UserData;
         if (wallet.GetBalance() >= cost)

@@ -1,5 +1,5 @@
 public class TripleDesCipher {
-    public static string DecryptText08(string text, string key) {
+    public static string DecryptText(string text, string key) {
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
         byte[] keyBytes = System.Text.Encoding.UTF8.GetBytes(key);
         System.Security.Cryptography.TripleDESCryptoServiceProvider tripleDes = new System.Security.Cryptography.TripleDESCryptoServiceProvider();
@@ -23,7 +23,7 @@ public class TripleDesCipher {
         }
         return System.Convert.FromBase64String(normalized);
     }
-    public static string EncryptText25(string text, string key) {
+    public static string EncryptText(string text, string key) {
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
         byte[] keyBytes = System.Text.Encoding.UTF8.GetBytes(key);
         System.Security.Cryptography.TripleDESCryptoServiceProvider tripleDes = new System.Security.Cryptography.TripleDESCryptoServiceProvider();

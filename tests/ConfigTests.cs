@@ -61,13 +61,13 @@ public class ConfigTests : SceneTest
     public void TheCipherRoundTripsAndReadsSpacesForPlusAndMissingPadding()
     {
         string text = "three";
-        string cipher = TripleDesCipher.EncryptText25(text, Key);
+        string cipher = TripleDesCipher.EncryptText(text, Key);
         string mangled = cipher.Replace('+', ' ').TrimEnd('=');
 
         Assert.Contains("+", cipher);
         Assert.EndsWith("=", cipher);
-        Assert.Equal(text, TripleDesCipher.DecryptText08(cipher, Key));
-        Assert.Equal(text, TripleDesCipher.DecryptText08(mangled, Key));
+        Assert.Equal(text, TripleDesCipher.DecryptText(cipher, Key));
+        Assert.Equal(text, TripleDesCipher.DecryptText(mangled, Key));
     }
 
     public override void Dispose()

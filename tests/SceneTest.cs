@@ -38,7 +38,7 @@ public abstract class SceneTest : IDisposable
         tiles.AddRange(Host.BuildLobbyScene());
     }
 
-    protected static string Encrypt(string json) => TripleDesCipher.EncryptText25(json, IdsSetting.Instance.KeyConfig);
+    protected static string Encrypt(string json) => TripleDesCipher.EncryptText(json, IdsSetting.Instance.KeyConfig);
 
     /// <summary>Answers one request on the settings' config address, as the config server does.</summary>
     protected static HttpListener ServeConfig(string json)

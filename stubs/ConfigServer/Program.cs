@@ -19,7 +19,7 @@ public static class ConfigServer
         while (true)
         {
             HttpListenerContext context = listener.GetContext();
-            string answer = TripleDesCipher.EncryptText25(File.ReadAllText(file), IdsSetting.Instance.KeyConfig);
+            string answer = TripleDesCipher.EncryptText(File.ReadAllText(file), IdsSetting.Instance.KeyConfig);
             context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(answer));
             context.Response.Close();
             Console.WriteLine("[ConfigServer] answered " + context.Request.Url);
