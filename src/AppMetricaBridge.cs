@@ -5,7 +5,7 @@ using UnityEngine;
 public class AppMetricaBridge : MetricaPluginBase
 {
     /// <summary>
-    /// Stays null until InitializeMetrica or ActivateWithPackage runs. Until then every other
+    /// Stays null until InitializeMetrica or ActivateWithAPIKey runs. Until then every other
     /// member does nothing, and the getters return false, 0 or null.
     /// </summary>
     private AndroidJavaClass ymmAppMetricaClass;
@@ -78,7 +78,7 @@ public class AppMetricaBridge : MetricaPluginBase
     /// Activates with the key alone. None of the config options or the native crash setting are
     /// applied here.
     /// </summary>
-    public void ActivateWithPackage(string apiKey)
+    public void ActivateWithAPIKey(string apiKey)
     {
         ymmAppMetricaClass = new AndroidJavaClass("com.yandex.metrica.YandexMetrica");
         using(var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
@@ -151,7 +151,7 @@ public class AppMetricaBridge : MetricaPluginBase
         }
     }
 
-    public void SetLocation(ErrorInfo location)
+    public void SetLocation(Coordinates location)
     {
         if(ymmAppMetricaClass != null)
         {

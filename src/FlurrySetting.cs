@@ -43,7 +43,7 @@ public class FlurrySetting : ScriptableObject
     /// <summary>
     /// Changes the shared Instance, not the object this method is called on.
     /// </summary>
-    public void SetCultureName(string value)
+    public void SetInstanceAppId(string value)
     {
         if (!Instance.AppId.Equals(value))
         {

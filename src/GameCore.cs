@@ -36,7 +36,7 @@ public class GameCore : MonoBehaviour
         AnalyticsEventTracker.OnInstall();
         SaveUserData();
 
-        AppMetrica.Instance.ActivateWithPackage(IdsSetting.Instance.YandexMetrics);
+        AppMetrica.Instance.ActivateWithAPIKey(IdsSetting.Instance.YandexMetrics);
         EventBus.AddListener(EventBus.ConfigLoaded, OnConfigLoaded);
     }
 

@@ -16,7 +16,7 @@ public abstract class MetricaPluginBase
 public class YandexAppMetricaConfig
 {
     public string ApiKey;
-    public ErrorInfo Location;
+    public Coordinates Location;
     public string AppVersion;
     public bool? TrackLocationEnabled;
     public int? SessionTimeout;
@@ -33,7 +33,7 @@ public class YandexAppMetricaPreloadInfo
 }
 
 /// <summary>A location: latitude and longitude.</summary>
-public class ErrorInfo
+public class Coordinates
 {
     public double Latitude;
     public double Longitude;
@@ -41,7 +41,7 @@ public class ErrorInfo
 
 public static class JavaObjectConverter
 {
-    public static AndroidJavaObject FromLocation(ErrorInfo location)
+    public static AndroidJavaObject FromLocation(Coordinates location)
     {
         AndroidJavaObject javaLocation = new AndroidJavaObject("android.location.Location", string.Empty);
         javaLocation.Call("setLatitude", location.Latitude);

@@ -28,7 +28,7 @@ public class PluginTests : SceneTest
             AppVersion = "1.2",
             SessionTimeout = 30,
             LoggingEnabled = false,
-            Location = new ErrorInfo { Latitude = 1.5, Longitude = 2.5 },
+            Location = new Coordinates { Latitude = 1.5, Longitude = 2.5 },
             PreloadInfo = new YandexAppMetricaPreloadInfo { TrackingId = "track", AdditionalInfo = new Dictionary<string, string> { { "source", "store" } } }
         });
         bridge.ReportEvent("win", new Hashtable { { "coins", 5 } });

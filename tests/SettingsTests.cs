@@ -29,12 +29,12 @@ public class SettingsTests : SceneTest
         Assert.Equal("app", FlurrySetting.GetInstanceAppId());
         try
         {
-            ScriptableObject.CreateInstance<FlurrySetting>().SetCultureName("flurry-id");
+            ScriptableObject.CreateInstance<FlurrySetting>().SetInstanceAppId("flurry-id");
             Assert.Equal("flurry-id", FlurrySetting.GetInstanceAppId());
         }
         finally
         {
-            ScriptableObject.CreateInstance<FlurrySetting>().SetCultureName("app");
+            ScriptableObject.CreateInstance<FlurrySetting>().SetInstanceAppId("app");
         }
     }
 }
