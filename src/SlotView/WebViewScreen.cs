@@ -9,11 +9,11 @@ namespace SlotView
 		/// <summary>
 		/// Fixed at construction and handed to CompleteCallback on close.
 		/// </summary>
-		private string url = string.Empty;
+		private string key = string.Empty;
 		/// <summary>
 		/// The last address reported at load start. Every Get...Url method returns this value.
 		/// </summary>
-		private string shouldCloseUrl = string.Empty;
+		private string currentUrl = string.Empty;
 
 		private GameObject webObject;
 		private UniWebView webView;
@@ -36,8 +36,8 @@ namespace SlotView
 			// close paths run.
 			if(CompleteCallback != null)
 			{
-				// Passes the constructor address, not the page that is currently loaded.
-				CompleteCallback.Invoke(url);
+				// Passes the key given at construction, not the page that is currently loaded.
+				CompleteCallback.Invoke(key);
 				CompleteCallback = null;
 			}
 			
@@ -132,20 +132,20 @@ namespace SlotView
 			}
 		}
 
-		public void OpenGameOrAtlas(string readyUrl, UniWebViewEdgeInsets l = null, UniWebViewEdgeInsets p = null, bool defaultView = false)
+		public void OpenGameOrAtlas(string readyUrl, UniWebViewEdgeInsets landscapeInsets = null, UniWebViewEdgeInsets portraitInsets = null, bool defaultView = false)
 		{
 			disableExtraUI = defaultView;
 
 			// A null argument keeps the earlier insets, or the constructor defaults on the first
 			// call.
-			if(p != null)
+			if(portraitInsets != null)
 			{
-				portrait = p;
+				portrait = portraitInsets;
 			}
 
-			if(l != null)
+			if(landscapeInsets != null)
 			{
-				landscape = l;
+				landscape = landscapeInsets;
 			}
 
 			Setup();
@@ -163,9 +163,9 @@ namespace SlotView
 			}
 	    }
 		
-		public WebViewScreen(string readyUrl)
+		public WebViewScreen(string key)
 		{
-			url = readyUrl;
+			this.key = key;
 			// The top inset is 5% of the screen height and the left inset is 5% of the width. On a
 			// 1080x1920 screen that gives 96 px at the top in portrait and 54 px on the left in
 			// landscape.
@@ -195,18 +195,18 @@ namespace SlotView
 			
 		}
 
-		public void OpenGameOrRoot(string readyUrl, UniWebViewEdgeInsets l = null, UniWebViewEdgeInsets p = null, bool defaultView = false)
+		public void OpenGameOrRoot(string readyUrl, UniWebViewEdgeInsets landscapeInsets = null, UniWebViewEdgeInsets portraitInsets = null, bool defaultView = false)
 		{
 			disableExtraUI = defaultView;
 
-			if(p != null)
+			if(portraitInsets != null)
 			{
-				portrait = p;
+				portrait = portraitInsets;
 			}
 
-			if(l != null)
+			if(landscapeInsets != null)
 			{
-				landscape = l;
+				landscape = landscapeInsets;
 			}
 
 			Setup();
@@ -240,7 +240,7 @@ namespace SlotView
 		{
 			if(CompleteCallback != null)
 			{
-				CompleteCallback.Invoke(url);
+				CompleteCallback.Invoke(key);
 				CompleteCallback = null;
 			}
 			
@@ -272,7 +272,7 @@ namespace SlotView
 
 		public string GetCurrentUrl()
 		{
-			return shouldCloseUrl;
+			return currentUrl;
 		}
 		
 		private void LoadPageNo(string url)
@@ -288,18 +288,18 @@ namespace SlotView
 			}
 		}
 
-		public void OpenGameOrDot(string readyUrl, UniWebViewEdgeInsets l = null, UniWebViewEdgeInsets p = null, bool defaultView = false)
+		public void OpenGameOrDot(string readyUrl, UniWebViewEdgeInsets landscapeInsets = null, UniWebViewEdgeInsets portraitInsets = null, bool defaultView = false)
 		{
 			disableExtraUI = defaultView;
 
-			if(p != null)
+			if(portraitInsets != null)
 			{
-				portrait = p;
+				portrait = portraitInsets;
 			}
 
-			if(l != null)
+			if(landscapeInsets != null)
 			{
-				landscape = l;
+				landscape = landscapeInsets;
 			}
 
 			Setup();
@@ -319,7 +319,7 @@ namespace SlotView
 		{
 			if(CompleteCallback != null)
 			{
-				CompleteCallback.Invoke(url);
+				CompleteCallback.Invoke(key);
 				CompleteCallback = null;
 			}
 			
@@ -344,18 +344,18 @@ namespace SlotView
 			webView = null;
 		}
 
-		public void OpenGameOrDayNotice(string readyUrl, UniWebViewEdgeInsets l = null, UniWebViewEdgeInsets p = null, bool defaultView = false)
+		public void OpenGameOrDayNotice(string readyUrl, UniWebViewEdgeInsets landscapeInsets = null, UniWebViewEdgeInsets portraitInsets = null, bool defaultView = false)
 		{
 			disableExtraUI = defaultView;
 
-			if(p != null)
+			if(portraitInsets != null)
 			{
-				portrait = p;
+				portrait = portraitInsets;
 			}
 
-			if(l != null)
+			if(landscapeInsets != null)
 			{
-				landscape = l;
+				landscape = landscapeInsets;
 			}
 
 			Setup();
@@ -397,18 +397,18 @@ namespace SlotView
 			}
 		}
 
-		public void OpenGameOrStoppage(string readyUrl, UniWebViewEdgeInsets l = null, UniWebViewEdgeInsets p = null, bool defaultView = false)
+		public void OpenGameOrStoppage(string readyUrl, UniWebViewEdgeInsets landscapeInsets = null, UniWebViewEdgeInsets portraitInsets = null, bool defaultView = false)
 		{
 			disableExtraUI = defaultView;
 
-			if(p != null)
+			if(portraitInsets != null)
 			{
-				portrait = p;
+				portrait = portraitInsets;
 			}
 
-			if(l != null)
+			if(landscapeInsets != null)
 			{
-				landscape = l;
+				landscape = landscapeInsets;
 			}
 
 			// Unlike the other Open methods, this one builds the view through Init rather than
@@ -428,23 +428,23 @@ namespace SlotView
 
 		public string GetLoadedUrl()
 		{
-			return shouldCloseUrl;
+			return currentUrl;
 		}
 
 		private void OnReceivedKeyCode(UniWebView webView, int keyCode){}
 
-		public void OpenGameOrBox(string readyUrl, UniWebViewEdgeInsets l = null, UniWebViewEdgeInsets p = null, bool defaultView = false)
+		public void OpenGameOrBox(string readyUrl, UniWebViewEdgeInsets landscapeInsets = null, UniWebViewEdgeInsets portraitInsets = null, bool defaultView = false)
 		{
 			disableExtraUI = defaultView;
 
-			if(p != null)
+			if(portraitInsets != null)
 			{
-				portrait = p;
+				portrait = portraitInsets;
 			}
 
-			if(l != null)
+			if(landscapeInsets != null)
 			{
-				landscape = l;
+				landscape = landscapeInsets;
 			}
 
 			Init();
@@ -462,19 +462,19 @@ namespace SlotView
 
 		public string GetActiveUrl()
 		{
-			return shouldCloseUrl;
+			return currentUrl;
 		}
 
 		public string GetPageUrl()
 		{
-			return shouldCloseUrl;
+			return currentUrl;
 		}
 
 		public void CloseWithError()
 		{
 			if(CompleteCallback != null)
 			{
-				CompleteCallback.Invoke(url);
+				CompleteCallback.Invoke(key);
 				CompleteCallback = null;
 			}
 			
@@ -542,7 +542,7 @@ namespace SlotView
 		{
 			// Record the address before any check so the URL getters report it even when this same
 			// load triggers a close.
-			shouldCloseUrl = url;
+			currentUrl = url;
 
 			if(UrlChanged != null)
 			{
@@ -572,7 +572,7 @@ namespace SlotView
 
 		private void OnLoadBeginError(UniWebView webView, string url)
 		{
-			shouldCloseUrl = url;
+			currentUrl = url;
 
 			if(UrlChanged != null)
 			{
@@ -598,12 +598,12 @@ namespace SlotView
 
 		public string GetUrlSnapshot()
 		{
-			return shouldCloseUrl;
+			return currentUrl;
 		}
 
 		private void OnLoadBeginAlt(UniWebView webView, string url)
 		{
-			shouldCloseUrl = url;
+			currentUrl = url;
 
 			if(UrlChanged != null)
 			{
@@ -629,7 +629,7 @@ namespace SlotView
 
 		public string GetDisplayedUrl()
 		{
-			return shouldCloseUrl;
+			return currentUrl;
 		}
 
 		private void OnLoadCompleteNoInternet(UniWebView webView, bool success, string errorMessage)
@@ -658,12 +658,12 @@ namespace SlotView
 
 		public string GetCachedUrl()
 		{
-			return shouldCloseUrl;
+			return currentUrl;
 		}
 		
 		public string GetTrackedUrl()
 		{
-			return shouldCloseUrl;
+			return currentUrl;
 		}
 	}
 }
