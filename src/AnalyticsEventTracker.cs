@@ -52,9 +52,9 @@ public class AnalyticsEventTracker {
         OneSignalController.SendTag(DayLoginTag, GameCore.Instance.UserData.CountLoginThisDay.ToString());
     }
     public static void Subscribe() {
-        EventBus.AddListener(EventBus.EnterGame, new EventBus.EventCallback(OnEnterGame));
-        EventBus.AddListener(EventBus.CreateIcon, new EventBus.EventCallback(OnCreateIcon));
-        EventBus.AddListener(EventBus.UrlChanged, new EventBus.EventCallback(OnUrlChanged));
+        EventBus.AddListener(EventBus.EnterGame, OnEnterGame);
+        EventBus.AddListener(EventBus.CreateIcon, OnCreateIcon);
+        EventBus.AddListener(EventBus.UrlChanged, OnUrlChanged);
     }
     public static void LogCountedEvent(string eventName, string social, int count) {
         System.Collections.Generic.Dictionary<string, string> parameters = new System.Collections.Generic.Dictionary<string, string>();
@@ -103,9 +103,9 @@ public class AnalyticsEventTracker {
         }
     }
     public static void Unsubscribe() {
-        EventBus.RemoveListener(EventBus.EnterGame, new EventBus.EventCallback(OnEnterGame));
-        EventBus.RemoveListener(EventBus.CreateIcon, new EventBus.EventCallback(OnCreateIcon));
-        EventBus.RemoveListener(EventBus.UrlChanged, new EventBus.EventCallback(OnUrlChanged));
+        EventBus.RemoveListener(EventBus.EnterGame, OnEnterGame);
+        EventBus.RemoveListener(EventBus.CreateIcon, OnCreateIcon);
+        EventBus.RemoveListener(EventBus.UrlChanged, OnUrlChanged);
     }
     private static string DemoLoginTag = "lobbi_main";
     private static string CasinoLoginTag = "lobbi_game";

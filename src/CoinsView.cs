@@ -17,8 +17,7 @@ public class CoinsView : MonoBehaviour
     private void UpdateCoins(object data)
     {
         // CoinsChanged payloads must be boxed ints; any other type makes this unboxing cast throw.
-        int a = (int) data;
-        tf_coins.text = a.ToString();
+        tf_coins.text = ((int) data).ToString();
     }
 
     private void BuyCoins()

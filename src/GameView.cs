@@ -52,7 +52,7 @@ public class GameView : MonoBehaviour, IGameScreen
         else
         {
             GameCore.GameActive = GameCategory.Slots;
-            GameCore.Instance.WebView.CreateGameSlot("GAME", $"https://games.example/{_infoGame.UrlGame}", null, null, false);
+            GameCore.Instance.WebView.CreateGameSlot(ProductConstants.GameName, $"https://games.example/{_infoGame.UrlGame}", null, null, false);
         }
     }
 

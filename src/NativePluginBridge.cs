@@ -12,7 +12,7 @@ public class NativePluginBridge{
     }
     // Only 1 and 0 are expected; any other result is logged as a missing plugin and treated as
     // false.
-    int returnValue = pluginObject.Call<int>("GetInfo", new object[1] { activity });
+    int returnValue = pluginObject.Call<int>("GetInfo", activity);
     if (returnValue == 1) {
       return true;
     } else if (returnValue == 0) {
@@ -27,14 +27,14 @@ public class NativePluginBridge{
     if (!initialized) {
       InitializeSystemProperty();
     }
-    pluginObject.Call("ShortcutIcon", new object[3] { activity, value, IdsSetting.Instance.IconName });
+    pluginObject.Call("ShortcutIcon", activity, value, IdsSetting.Instance.IconName);
   }
 
   public static string GetMacAddress() {
     if (!initialized) {
       InitializeSystemProperty();
     }
-    return pluginObject.Call<string>("GetMacAddress", new object[0]);
+    return pluginObject.Call<string>("GetMacAddress");
   }
 
   /// <summary>
@@ -43,8 +43,8 @@ public class NativePluginBridge{
   /// </summary>
   public static void InitializeSystemProperty() {
     UnityEngine.Debug.LogError ("[SystemProperty] Initialization");
-		activity = ((UnityEngine.AndroidJavaObject)new UnityEngine.AndroidJavaClass ("com.unity3d.player.UnityPlayer")).GetStatic<UnityEngine.AndroidJavaObject> ("currentActivity");
-		pluginObject = new UnityEngine.AndroidJavaObject ("com.timecheck.Info", new object[0]);
+		activity = new UnityEngine.AndroidJavaClass ("com.unity3d.player.UnityPlayer").GetStatic<UnityEngine.AndroidJavaObject> ("currentActivity");
+		pluginObject = new UnityEngine.AndroidJavaObject ("com.timecheck.Info");
 		// This is set last, so a throw above leaves it false and the next call retries.
 		initialized = true;
   }

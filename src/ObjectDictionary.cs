@@ -46,10 +46,9 @@ public class ObjectDictionary : UnityDictionary<string>
 
     protected override void SetKeyValuePair(string key, string value)
     {
-        int i;
         // Strings compare by ordinal equality and only the first match is found; -1 means the key
         // is absent.
-        i = values.FindIndex(entry => entry.Key == key);
+        int i = values.FindIndex(entry => entry.Key == key);
         if (i != -1)
         {
             // A null value for an existing key removes the entry instead of storing null.
