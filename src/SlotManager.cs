@@ -16,7 +16,6 @@ public class SlotManager
     /// </summary>
     Dictionary<string, WebViewScreen> screens = new Dictionary<string, WebViewScreen>();
 
-    #region OnPanelSlotCompleted
     /// <summary>
     /// All completion handlers have the same body. Which one a Create method attaches does not
     /// change what happens on completion.
@@ -30,9 +29,7 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region OnOverlaySlotCompleted
     private void OnOverlaySlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -40,18 +37,14 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region HasSlot
     public bool HasSlot(string key)
     {
         // True from creation until the screen completes, including while a close is still under
         // way. Every Is method in this class returns this same presence test.
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region ShowSlot
     public void ShowSlot(string key)
     {
         // The lookup and the indexer below both run on the same dictionary with no lock. Calls are
@@ -67,9 +60,7 @@ public class SlotManager
         // returning true, until the screen raises CompleteCallback.
         screens[key].CloseToLobby();
     }
-    #endregion
 
-    #region HideSlot
     public void HideSlot(string key)
     {
         if (!screens.ContainsKey(key))
@@ -81,9 +72,7 @@ public class SlotManager
         // completion, so a second call before then reaches the same screen again.
         screens[key].CloseWithError();
     }
-    #endregion
 
-    #region CreateGameSlot
     public WebViewScreen CreateGameSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -108,9 +97,7 @@ public class SlotManager
         // returned here.
         return screen;
     }
-    #endregion
 
-    #region OnReviewSlotCompleted
     private void OnReviewSlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -118,9 +105,7 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region OnHeaderSlotCompleted
     private void OnHeaderSlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -128,9 +113,7 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region PauseSlot
     public void PauseSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -141,9 +124,7 @@ public class SlotManager
         // registered until completion.
         screens[key].CloseWithNoInternet();
     }
-    #endregion
 
-    #region CreateMenuSlot
     public WebViewScreen CreateMenuSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -158,9 +139,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region SpinSlot
     public void SpinSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -170,9 +149,7 @@ public class SlotManager
         // A known key closes back to the game. The map is not touched here.
         screens[key].CloseToGame();
     }
-    #endregion
 
-    #region CreateDialogSlot
     public WebViewScreen CreateDialogSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -185,16 +162,12 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region IsSlotActive
     public bool IsSlotActive(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region CreateBannerSlot
     public WebViewScreen CreateBannerSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -207,9 +180,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region OnTooltipSlotCompleted
     private void OnTooltipSlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -217,16 +188,12 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region IsSlotLoaded
     public bool IsSlotLoaded(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region CreateOverlaySlot
     public WebViewScreen CreateOverlaySlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -241,16 +208,12 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region IsSlotVisible
     public bool IsSlotVisible(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region DismissSlot
     public void DismissSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -259,9 +222,7 @@ public class SlotManager
         }
         screens[key].CloseToLobby();
     }
-    #endregion
 
-    #region ResumeSlot
     public void ResumeSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -270,9 +231,7 @@ public class SlotManager
         }
         screens[key].CloseToGame();
     }
-    #endregion
 
-    #region PlaySlot
     public void PlaySlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -281,9 +240,7 @@ public class SlotManager
         }
         screens[key].CloseWithError();
     }
-    #endregion
 
-    #region IsSlotPaused
     /// <summary>
     /// Like HasSlot, this is true for any stored key, whatever the screen is doing.
     /// </summary>
@@ -291,9 +248,7 @@ public class SlotManager
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region ShowPopupSlot
     public void ShowPopupSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -302,9 +257,7 @@ public class SlotManager
         }
         screens[key].CloseWithError();
     }
-    #endregion
 
-    #region OpenSlot
     public void OpenSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -313,9 +266,7 @@ public class SlotManager
         }
         screens[key].CloseWithError();
     }
-    #endregion
 
-    #region ResetSlot
     public void ResetSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -326,30 +277,22 @@ public class SlotManager
         }
         screens[key].CloseToGame();
     }
-    #endregion
 
-    #region IsSlotSpinning
     public bool IsSlotSpinning(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region IsSlotReady
     public bool IsSlotReady(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region IsSlotEnabled
     public bool IsSlotEnabled(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region InstallSlot
     public void InstallSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -358,9 +301,7 @@ public class SlotManager
         }
         screens[key].CloseWithError();
     }
-    #endregion
 
-    #region StopSlot
     public void StopSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -369,9 +310,7 @@ public class SlotManager
         }
         screens[key].CloseWithNoInternet();
     }
-    #endregion
 
-    #region RefreshSlot
     public void RefreshSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -380,9 +319,7 @@ public class SlotManager
         }
         screens[key].CloseToLobby();
     }
-    #endregion
 
-    #region CreateToastSlot
     public WebViewScreen CreateToastSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -397,9 +334,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region CreateTooltipSlot
     public WebViewScreen CreateTooltipSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -412,9 +347,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region CreateAlertSlot
     public WebViewScreen CreateAlertSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -427,9 +360,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region CloseSlot
     public void CloseSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -438,9 +369,7 @@ public class SlotManager
         }
         screens[key].CloseToGame();
     }
-    #endregion
 
-    #region CreatePanelSlot
     public WebViewScreen CreatePanelSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -453,9 +382,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region CreatePromptSlot
     public WebViewScreen CreatePromptSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -470,16 +397,12 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region IsSlotFocused
     public bool IsSlotFocused(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region OnLobbySlotCompleted
     private void OnLobbySlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -487,9 +410,7 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region OnMenuSlotCompleted
     private void OnMenuSlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -497,9 +418,7 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region FocusSlot
     public void FocusSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -508,9 +427,7 @@ public class SlotManager
         }
         screens[key].CloseToLobby();
     }
-    #endregion
 
-    #region ActivateSlot
     public void ActivateSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -519,16 +436,12 @@ public class SlotManager
         }
         screens[key].CloseToLobby();
     }
-    #endregion
 
-    #region IsSlotOpen
     public bool IsSlotOpen(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region OnBannerSlotCompleted
     private void OnBannerSlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -536,9 +449,7 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region CreateSidebarSlot
     public WebViewScreen CreateSidebarSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -553,9 +464,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region CreateFooterSlot
     public WebViewScreen CreateFooterSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -568,16 +477,12 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region IsSlotClosed
     public bool IsSlotClosed(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region LoadSlot
     public void LoadSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -586,9 +491,7 @@ public class SlotManager
         }
         screens[key].CloseToLobby();
     }
-    #endregion
 
-    #region CreateHeaderSlot
     public WebViewScreen CreateHeaderSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -601,9 +504,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region CreateLobbySlot
     public WebViewScreen CreateLobbySlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -618,9 +519,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region CreateSettingsSlot
     public WebViewScreen CreateSettingsSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -635,9 +534,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region ExpandSlot
     public void ExpandSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -646,9 +543,7 @@ public class SlotManager
         }
         screens[key].CloseWithNoInternet();
     }
-    #endregion
 
-    #region OnGameSlotCompleted
     /// <summary>
     /// Removal goes by key, not by screen instance. Suppose a key completes and is then created
     /// again. A late completion from the earlier screen, whose handler is still attached, removes
@@ -663,9 +558,7 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region IgnoreSlot
     public void IgnoreSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -674,9 +567,7 @@ public class SlotManager
         }
         screens[key].CloseWithNoInternet();
     }
-    #endregion
 
-    #region CreateWelcomeSlot
     public WebViewScreen CreateWelcomeSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -691,16 +582,12 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region IsSlotBusy
     public bool IsSlotBusy(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region NudgeSlot
     public void NudgeSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -709,23 +596,17 @@ public class SlotManager
         }
         screens[key].CloseToLobby();
     }
-    #endregion
 
-    #region IsSlotHidden
     public bool IsSlotHidden(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region IsSlotPending
     public bool IsSlotPending(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region CreateReviewSlot
     public WebViewScreen CreateReviewSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -738,9 +619,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region UnloadSlot
     public void UnloadSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -749,16 +628,12 @@ public class SlotManager
         }
         screens[key].CloseWithError();
     }
-    #endregion
 
-    #region IsSlotCached
     public bool IsSlotCached(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region OnFooterSlotCompleted
     private void OnFooterSlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -766,30 +641,22 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region IsSlotShown
     public bool IsSlotShown(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region IsSlotSelected
     public bool IsSlotSelected(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region IsSlotDirty
     public bool IsSlotDirty(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region CreateTutorialSlot
     public WebViewScreen CreateTutorialSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -804,9 +671,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region CreateSplashSlot
     public WebViewScreen CreateSplashSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -819,9 +684,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region CreateCreditsSlot
     public WebViewScreen CreateCreditsSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -834,9 +697,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region SelectSlot
     public void SelectSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -845,9 +706,7 @@ public class SlotManager
         }
         screens[key].CloseToLobby();
     }
-    #endregion
 
-    #region CreateStoreSlot
     public WebViewScreen CreateStoreSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -860,16 +719,12 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region IsSlotQueued
     public bool IsSlotQueued(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region OnDialogSlotCompleted
     private void OnDialogSlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -877,9 +732,7 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region EnableSlot
     public void EnableSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -888,9 +741,7 @@ public class SlotManager
         }
         screens[key].CloseToLobby();
     }
-    #endregion
 
-    #region ClearSlot
     public void ClearSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -899,23 +750,17 @@ public class SlotManager
         }
         screens[key].CloseToGame();
     }
-    #endregion
 
-    #region IsSlotAttached
     public bool IsSlotAttached(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region IsSlotRegistered
     public bool IsSlotRegistered(string key)
     {
         return screens.ContainsKey(key);
     }
-    #endregion
 
-    #region RestartSlot
     public void RestartSlot(string key)
     {
         if (!screens.ContainsKey(key)) {
@@ -924,9 +769,7 @@ public class SlotManager
         }
         screens[key].CloseToLobby();
     }
-    #endregion
 
-    #region CreateInboxSlot
     public WebViewScreen CreateInboxSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -939,9 +782,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region OnWelcomeSlotCompleted
     private void OnWelcomeSlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -949,9 +790,7 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region OnSplashSlotCompleted
     private void OnSplashSlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -959,9 +798,7 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region OnStoreSlotCompleted
     private void OnStoreSlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -969,9 +806,7 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 
-    #region CreateHelpSlot
     public WebViewScreen CreateHelpSlot(string key, string url, UniWebViewEdgeInsets insets = null, UniWebViewEdgeInsets secondInsets = null, bool toggle = false)
     {
         if (screens.ContainsKey(key))
@@ -984,9 +819,7 @@ public class SlotManager
         screens.Add(key, screen);
         return screen;
     }
-    #endregion
 
-    #region OnAlertSlotCompleted
     private void OnAlertSlotCompleted(string key)
     {
         if (screens.ContainsKey(key))
@@ -994,5 +827,4 @@ public class SlotManager
             screens.Remove(key);
         }
     }
-    #endregion
 }
