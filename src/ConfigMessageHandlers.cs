@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class ConfigMessageHandlers
 {
-    public static void HandleOkMessage(ProtocolMessage message)
+    public static void HandleMessage(ProtocolMessage message)
     {
         Config config = null;
         if (message.Type == MessageType.OK)

@@ -64,7 +64,7 @@ public class GameCore : MonoBehaviour
         ProtocolMessage message = request.error == null
             ? new ProtocolMessage { Type = MessageType.OK, Payload = request.text }
             : new ProtocolMessage { Type = MessageType.Error, Payload = request.error };
-        ConfigMessageHandlers.HandleOkMessage(message);
+        ConfigMessageHandlers.HandleMessage(message);
     }
 
     private void OnConfigLoaded(object data)

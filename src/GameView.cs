@@ -75,11 +75,10 @@ public class GameView : MonoBehaviour, IGameScreen
         // boxed int or ScreenState, as Initialization does.
         var value = (ScreenState) (int) data;
 
-        // This local hides the lock field; landscape gets the smaller 0.8 badge, every other state
-        // 1.24.
-        var state = value == ScreenState.Landscape;
+        // Landscape gets the smaller 0.8 badge, every other state 1.24.
+        var landscape = value == ScreenState.Landscape;
 
-        _lockerInfo.GetComponent<RectTransform>().localScale = state ? sizeLock[0] : sizeLock[1];
+        _lockerInfo.GetComponent<RectTransform>().localScale = landscape ? sizeLock[0] : sizeLock[1];
     }
 
     public void DestroyGame()

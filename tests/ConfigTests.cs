@@ -18,7 +18,7 @@ public class ConfigTests : SceneTest
 
     private static void Handle(MessageType type, string json)
     {
-        ConfigMessageHandlers.HandleOkMessage(new ProtocolMessage { Type = type, Payload = Encrypt(json) });
+        ConfigMessageHandlers.HandleMessage(new ProtocolMessage { Type = type, Payload = Encrypt(json) });
     }
 
     [Fact]

@@ -265,7 +265,7 @@ namespace SlotView
 			webView = null;
 		}
 
-		private void OnErrorReceiveMessage(UniWebView webView, WebMessage name)
+		private void OnErrorReceiveMessage(UniWebView webView, WebMessage message)
 		{
 			
 		}
